@@ -23,6 +23,11 @@ namespace Backend.Tests
             }
         }
 
+        public static void MySql(string sql)
+        {
+            DbHelperSQLServer.ExecuteNonQuery(sql);
+        }
+
         public static void NewMes()
         {
             SqlServerStandInFactory.Register();

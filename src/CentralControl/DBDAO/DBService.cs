@@ -414,9 +414,9 @@ namespace CentralControl.DBDAO
                         model.ParentMaterialInfo = mlist.Where(t => t.MaterialNo == model.MaterialNo).FirstOrDefault();
                     }
 
-                    if (dr["GateMaterialNo"] != DBNull.Value)
+                    if (dr["materiel_box_no"] != DBNull.Value)
                     {
-                        model.ChildMaterialNo = Convert.ToString(dr["GateMaterialNo"]);
+                        model.ChildMaterialNo = Convert.ToString(dr["materiel_box_no"]);
                         model.ChildMaterialInfo = mlist.Where(t => t.MaterialNo == model.ChildMaterialNo).FirstOrDefault();
                     }
 
@@ -454,13 +454,13 @@ namespace CentralControl.DBDAO
 
         public static void NightClearOldData()
         {
-           string strSql = @"delete from basedata_offlinemateriallist  where createtime <'"+ DateTime.Now.AddDays(-1) + @"';
-                delete from basedata_offlinemateriallist_his where createtime < '" + DateTime.Now.AddDays(-7) + @"';
-                delete from sysnotices where createtime < '" + DateTime.Now.AddDays(-7) + @"';
-                delete from basedata_uplinescancarlist where createtime < '" + DateTime.Now.AddDays(-7) + @"';
-                delete from basedata_uplinemateriallist where createtime < '" + DateTime.Now.AddDays(-7) + @"';
-                delete from sysconfig_operatelog where createtime < '" + DateTime.Now.AddDays(-7) + @"';
-                delete from basedata_productinfo where createtime < '" + DateTime.Now.AddDays(-7) + @"';
+           string strSql = @"delete from basedata_offlinemateriallist  where createtime <'"+ DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from basedata_offlinemateriallist_his where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from sysnotices where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from basedata_uplinescancarlist where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from basedata_uplinemateriallist where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from sysconfig_operatelog where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
+                delete from basedata_productinfo where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
 
             ";
             int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
@@ -1562,6 +1562,7 @@ ORDER BY  a.AreaNo desc";
                     new MySqlParameter("@Number", MySqlDbType.VarChar,50)                               };
             parameters[0].Value = model.MaterialNo;
             parameters[1].Value = model.ProductBarNo;
+            parameters[2].Value = model.LineNo;
             parameters[3].Value = model.IsOver;
             parameters[4].Value = model.IsDeleted;
             parameters[5].Value = model.CreateTime;
@@ -1758,17 +1759,17 @@ ORDER BY  a.AreaNo desc";
                     {
                         model.AfterNodeSetting.IsClearCar = int.Parse(dsCustomer.Tables[0].Rows[n]["IsClearCar1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString() != "")
+                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftip1"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftip = dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString();
+                        model.AfterNodeSetting.LocalThriftip = dsCustomer.Tables[0].Rows[n]["LocalThriftip1"].ToString();
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString() != "")
+                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftport1"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString());
+                        model.AfterNodeSetting.LocalThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["LocalThriftport1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString() != "")
+                    if (dsCustomer.Tables[0].Rows[n]["ServerThriftport1"].ToString() != "")
                     {
-                        model.PreNodeSetting.ServerThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString());
+                        model.AfterNodeSetting.ServerThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["ServerThriftport1"].ToString());
                     }
 
                     list.Add(model);
@@ -2073,7 +2074,7 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
                         model.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id"].ToString());
                     }
                     model.MaterialNo = dsCustomer.Tables[0].Rows[n]["MaterialNo"].ToString();
-                    model.CarNo = dsCustomer.Tables[0].Rows[n]["Carcode"].ToString();
+                    model.CarNo = dsCustomer.Tables[0].Rows[n]["CarNo"].ToString();
                     model.LineNo = dsCustomer.Tables[0].Rows[n]["LineNo"].ToString();
                     if (dsCustomer.Tables[0].Rows[n]["IsOver"].ToString() != "")
                     {
@@ -2184,7 +2185,7 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
 
             if (strWhere.Trim() != "")
             {
-                strSql.Append(" where " + strWhere);
+                strSql.Append(" and " + strWhere);
             }
 
             var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
@@ -2241,11 +2242,11 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
         public static DataTable getOrderPlanDt(string strWhere)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select    ProductCode,ProductDesc as selectitem FROM basedata_orderplan     where isdeleted=0; ");
+            strSql.Append("select    ProductCode,ProductDesc as selectitem FROM basedata_orderplan     where isdeleted=0 ");
 
             if (strWhere.Trim() != "")
             {
-                strSql.Append(" where " + strWhere);
+                strSql.Append(" and " + strWhere);
             }
 
             var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
@@ -2847,7 +2848,7 @@ left join basedata_plcsetting f  on  a.PlcId5=f.Id
                 "create_by, DATE_FORMAT(modify_time, '%Y-%m-%d %H:%i:%s') modify_time, modify_id, modify_by");
             sqlstr.Append("  from base_materialinfo");
             if (!string.IsNullOrWhiteSpace(strWhere))
-                sqlstr.Append(" where  isdeleted=0 " + strWhere);
+                sqlstr.Append(" where  is_delete=0 " + strWhere);
 
             List<BaseData.MaterialInfo> list = new List<BaseData.MaterialInfo>();
 

@@ -326,9 +326,9 @@ namespace PELDEREL.Dats.DBServiceFinishProd
                         model.ParentMaterialInfo = mlist.FirstOrDefault(t => t.MaterialNo == model.MaterialNo);
                     }
 
-                    if (databaseRow["GateMaterialNo"] != DBNull.Value)
+                    if (databaseRow["materiel_box_no"] != DBNull.Value)
                     {
-                        model.ChildMaterialNo = Convert.ToString(databaseRow["GateMaterialNo"]);
+                        model.ChildMaterialNo = Convert.ToString(databaseRow["materiel_box_no"]);
                         model.ChildMaterialInfo = mlist.FirstOrDefault(t => t.MaterialNo == model.ChildMaterialNo);
                     }
 
@@ -377,13 +377,13 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         public static void NightClearOldData()
         {
             string strSql =
-                $@"delete from basedata_offlinemateriallist  where createtime <'{DateTime.Now.AddDays(-1)}';
-                delete from basedata_offlinemateriallist_his where createtime < '{DateTime.Now.AddDays(-7)}';
-                delete from sysnotices where createtime < '{DateTime.Now.AddDays(-7)}';
-                delete from basedata_uplinescancarlist where createtime < '{DateTime.Now.AddDays(-7)}';
-                delete from basedata_uplinemateriallist where createtime < '{DateTime.Now.AddDays(-7)}';
-                delete from sysconfig_operatelog where createtime < '{DateTime.Now.AddDays(-7)}';
-                delete from basedata_productinfo where createtime < '{DateTime.Now.AddDays(-7)}';
+                $@"delete from basedata_offlinemateriallist  where createtime <'{DateTime.Now.AddDays(-1):yyyy-MM-dd HH:mm:ss}';
+                delete from basedata_offlinemateriallist_his where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
+                delete from sysnotices where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
+                delete from basedata_uplinescancarlist where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
+                delete from basedata_uplinemateriallist where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
+                delete from sysconfig_operatelog where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
+                delete from basedata_productinfo where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
 
             ";
             int count = DbHelperSQLServer.ExecuteNonQuery(strSql);  
@@ -1620,6 +1620,7 @@ ORDER BY  a.AreaNo desc";
 
             parameters[0].Value = model.MaterialNo;
             parameters[1].Value = model.ProductBarNo;
+            parameters[2].Value = model.LineNo;
             parameters[3].Value = model.IsOver;
             parameters[4].Value = model.IsDeleted;
             parameters[5].Value = model.CreateTime;
@@ -1850,19 +1851,19 @@ ORDER BY  a.AreaNo desc";
                         model.AfterNodeSetting.IsClearCar = int.Parse(ds.Tables[0].Rows[i]["IsClearCar1"].ToString());
                     }
 
-                    if (ds.Tables[0].Rows[i]["LocalThriftip"].ToString() != "")
+                    if (ds.Tables[0].Rows[i]["LocalThriftip1"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftip = ds.Tables[0].Rows[i]["LocalThriftip"].ToString();
+                        model.AfterNodeSetting.LocalThriftip = ds.Tables[0].Rows[i]["LocalThriftip1"].ToString();
                     }
 
-                    if (ds.Tables[0].Rows[i]["LocalThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[i]["LocalThriftport1"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftport = int.Parse(ds.Tables[0].Rows[i]["LocalThriftport"].ToString());
+                        model.AfterNodeSetting.LocalThriftport = int.Parse(ds.Tables[0].Rows[i]["LocalThriftport1"].ToString());
                     }
 
-                    if (ds.Tables[0].Rows[i]["ServerThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[i]["ServerThriftport1"].ToString() != "")
                     {
-                        model.PreNodeSetting.ServerThriftport = int.Parse(ds.Tables[0].Rows[i]["ServerThriftport"].ToString());
+                        model.AfterNodeSetting.ServerThriftport = int.Parse(ds.Tables[0].Rows[i]["ServerThriftport1"].ToString());
                     }
 
                     modelList.Add(model);
@@ -2198,7 +2199,7 @@ ORDER BY  a.AreaNo desc";
                     model.MaterialNo = ds.Tables[0].Rows[i]["MaterialNo"].ToString();
 
 
-                    model.CarNo = ds.Tables[0].Rows[i]["Carcode"].ToString();
+                    model.CarNo = ds.Tables[0].Rows[i]["CarNo"].ToString();
 
                     model.LineNo = ds.Tables[0].Rows[i]["LineNo"].ToString();
                     if (ds.Tables[0].Rows[i]["IsOver"].ToString() != "")
@@ -3069,7 +3070,7 @@ left join basedata_plcsetting f  on  a.PlcId5=f.Id
                 "create_by, DATE_FORMAT(modify_time, '%Y-%m-%d %H:%i:%s') modify_time, modify_id, modify_by  ");
             databaseString.Append("from base_materialinfo");
             if (!string.IsNullOrWhiteSpace(strWhere))
-                databaseString.Append(" where "+" isdeleted=0 "+ strWhere);
+                databaseString.Append(" where "+" is_delete=0 "+ strWhere);
 
             List<MaterialInfo> modelList = new List<MaterialInfo>();
 
