@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using CommonFunc;
+using CommonFunc.Tools;
 using SqlServerStandIn;
 using Xunit;
 
@@ -33,6 +34,11 @@ namespace Backend.Tests
             SqlServerStandInFactory.Register();
             SqlServerStandInFactory.CreateDatabase(ConfigurationManager.ConnectionStrings["netClient"].ConnectionString,
                 Path.Combine(AppContext.BaseDirectory, "sqlserver.sql"));
+        }
+
+        public static void Mes(string sql)
+        {
+            Utils.netClientDBHelper.executeUpdate(sql);
         }
     }
 }
