@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using CommonFunc;
 using CommonFunc.Tools;
 using PELDEREL.Data.DBService;
 using PELDEREL.Dats.DBServiceFinishProd;
@@ -18,14 +17,6 @@ namespace Backend.Tests
         public FormingStationTests()
         {
             Databases.NewMes();
-            LoginUser.UserId = "1001";
-            LoginUser.UserName = "zhang";
-            LoginUser.UserCode = "U1001";
-            LoginUser.TeamCode = "甲班";
-            LoginUser.ShiftCode = "A";
-            LoginUser.WorkDate = "2026-05-06";
-            LoginUser.Version = "1.2.0";
-            LoginUser.CurrDeviceIP = "127.0.0.1";
             Databases.Mes(@"INSERT INTO base_shifts_t (shift_id, shift_code, shift_desc, Shift_Start_Time, Shift_End_Time, del_flag) VALUES
                 ('S1', 'A', N'白班', '08:00', '20:00', '0'), ('S2', 'B', N'夜班', '20:00', '08:00', '1')");
             Databases.Mes(@"INSERT INTO pro_order_workorder (workorder_id, workorder_code, parent_order, belong_work_order, product_code, product_name, product_spc, unit, quantity_split, car_num, product_date, prod_line_code, shift_id, route_code, sort_no, status, del_flag, attr1) VALUES

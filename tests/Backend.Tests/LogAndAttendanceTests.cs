@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using CentralControl.DBDAO;
-using CommonFunc;
 using CommonFunc.Tools;
 using PELDEREL.Dats.DBServiceFinishProd;
 using Xunit;
@@ -48,8 +47,6 @@ namespace Backend.Tests
             Assert.Equal("张三", user.Rows[0]["nick_name"]);
             Assert.Null(finishProd.GetUserInfoFromCloudServer("u2"));
 
-            LoginUser.Start_Time = "08:00";
-            LoginUser.End_Time = "17:00";
             Assert.Null(finishProd.GetExistAttendanceRecord("C6"));
             Assert.True(finishProd.InsertAttendanceRecord("u1", "张三", "M", "C6"));
             DataRow record = finishProd.GetAttendanceRecord("C6").Rows.Cast<DataRow>().Single();

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using CentralControl.DBDAO;
-using CommonFunc;
 using PELDEREL.Dats.DBServiceFinishProd;
 using Xunit;
 
@@ -16,10 +15,6 @@ namespace Backend.Tests
         public WorkOrderTests()
         {
             Databases.NewMes();
-            LoginUser.UserId = "1001";
-            LoginUser.UserName = "zhang";
-            LoginUser.Version = "1.2.0";
-            LoginUser.CurrDeviceIP = "127.0.0.1";
             Databases.Mes(@"INSERT INTO sys_factory (factory_code, factory_name, f_type) VALUES ('1000', N'一厂', 'f'), ('C100', N'成本一', 'c'), ('C200', N'成本二', 'c')");
             Databases.Mes(@"INSERT INTO base_shifts_t (shift_id, shift_code, shift_desc) VALUES ('S1', 'A', N'白班'), ('S2', 'B', N'夜班')");
             Databases.Mes(@"INSERT INTO pro_order_workorder (workorder_id, workorder_code, order_code, parent_order, factory_code, product_code, product_name, product_spc, unit, quantity_split, product_date, prod_line_code, shift_id, route_code, sort_no, status, end_flag, del_flag, workorder_code_sap) VALUES

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using CommonFunc;
 using CommonFunc.Tools;
 using PELDEREL.Data.DBService;
 using PELDEREL.Dats.DBServiceFinishProd;
@@ -17,11 +16,6 @@ namespace Backend.Tests
         public WorkReportTests()
         {
             Databases.NewMes();
-            LoginUser.UserName = "zhang";
-            LoginUser.UserCode = "U1001";
-            LoginUser.TeamCode = "甲班";
-            LoginUser.Version = "1.2.0";
-            LoginUser.CurrDeviceIP = "127.0.0.1";
             Databases.Mes("INSERT INTO base_equipment (equipment_id, equipment_code, equipment_name) VALUES (1, 'C6', N'开壳机')");
             Databases.Mes(@"INSERT INTO pro_order_workorder (workorder_id, workorder_code, parent_order, belong_work_order, product_code, product_name, product_spc, unit, quantity_split, product_date, prod_line_code, shift_id, sort_no, status, del_flag) VALUES
                 ('W1', 'WO-1', '0', 'WO-1', 'P1', N'板', '10mm', 'PCS', 120, '2026-05-06 08:00:00', 'C6', 'S1', 1, 'w2', '0'),
