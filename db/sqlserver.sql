@@ -194,11 +194,10 @@ CREATE TABLE mes_prepare_detail (
   PRIMARY KEY (prepare_id, material_code)
 );
 
--- begin, beout, create_time and update_time receive the text 'GetDate()' (InsertData).
 CREATE TABLE mes_material_transfer_result (
   id varchar(64) NOT NULL PRIMARY KEY,
-  [begin] varchar(32),
-  beout varchar(32),
+  [begin] datetime,
+  beout datetime,
   equipmentCode varchar(64),
   OrderCode varchar(64),
   sku varchar(64),
@@ -211,8 +210,8 @@ CREATE TABLE mes_material_transfer_result (
   state varchar(8),
   work_date datetime,
   shift_id varchar(64),
-  create_time varchar(32),
-  update_time varchar(32)
+  create_time datetime,
+  update_time datetime
 );
 
 CREATE TABLE mes_rfidandsfc_bind (

@@ -23,6 +23,8 @@ namespace SqlServerStandIn
         private static readonly Regex ConvertVarchar10 = new Regex(@"\bCONVERT\s*\(\s*VARCHAR\s*\(\s*10\s*\)\s*,", Options);
         private static readonly Regex Style120 = new Regex(@",\s*120\s*$", Options);
         private static readonly Regex ConvertDecimal = new Regex(@"\bCONVERT\s*\(\s*DECIMAL\s*\(\s*12\s*,\s*2\s*\)\s*,", Options);
+        // A decimal column (DDL) stores as REAL, so a whole value does not type the column as integer.
+        private static readonly Regex DecimalType = new Regex(@"\bdecimal\s*\(\s*\d+\s*,\s*\d+\s*\)", Options);
         // + next to a string literal joins strings.
         private static readonly Regex Concat = new Regex("(?<=\u0001\\d+\u0001\\s*)\\+|\\+(?=\\s*\u0001\\d+\u0001)");
         private static readonly Regex Top = new Regex(@"(?<=\bSELECT\s+(?:DISTINCT\s+)?)TOP\s+(?<n>\d+)\s+", Options);
@@ -50,6 +52,7 @@ namespace SqlServerStandIn
             code = DateDiffMinute.Replace(code, "datediff_minute(");
             code = ReplaceCall(code, ConvertVarchar10, args => "substr(" + Style120.Replace(args, "") + ", 1, 10)");
             code = ReplaceCall(code, ConvertDecimal, args => "round(" + args + ", 2)");
+            code = DecimalType.Replace(code, "real");
             code = Concat.Replace(code, "||");
             code = TopToLimit(code);
             code = QualifyOrderBy(code);

@@ -98,20 +98,20 @@ namespace Backend.Tests
             Assert.True(station.UpdateWorkOrder("WO-1", "w2", "go on", "resume", "C6"));
             Assert.Equal("w2", station.GetWorkOrderStatus("WO-1"));
             DataRow[] log = new FinishProdDBService().GetOperationRecord("C6").Rows.Cast<DataRow>().ToArray();
-            Assert.Equal(new[] { "工单状态更新-恢复|w4|w4", "工单状态更新-暂停|w2|w2" },
+            Assert.Equal(new[] { "工单状态更新-恢复|w4|w2", "工单状态更新-暂停|w2|w4" },
                 log.Select(r => r["operation_desc"] + "|" + r["old_value"] + "|" + r["new_value"]).OrderBy(s => s));
             Assert.All(log, r => Assert.Equal("zhang", r["user_name"]));
         }
 
         [Fact]
-        public void StationEntryWritesTheDeviceAndQuotedGetDate()
+        public void StationEntryWritesTheDeviceAndTheServerTime()
         {
             Assert.True(station.InsertData(new FoamingMacModel { workorder_id = "W'1", product_code = "P1", rfid = "RF1" }));
             DataTable rows = Utils.netClientDBHelper.getDataSet("SELECT * FROM mes_material_transfer_result").Tables[0];
             DataRow row = rows.Rows.Cast<DataRow>().Single();
             Assert.Equal("C6", row["equipmentCode"]);
             Assert.Equal("W'1", row["OrderCode"]);
-            Assert.Equal(new object[] { "GetDate()", "GetDate()", "GetDate()", "GetDate()" }, new[] { row["begin"], row["beout"], row["create_time"], row["update_time"] });
+            Assert.All(new[] { row["begin"], row["beout"], row["create_time"], row["update_time"] }, time => Assert.Equal(DateTime.Today, Convert.ToDateTime(time).Date));
             Assert.Equal("4|1|0|1", row["status"] + "|" + row["rfid_status"] + "|" + row["taskcode"] + "|" + row["state"]);
         }
 

@@ -33,7 +33,7 @@ namespace Backend.Tests
 
         private static DataRow[] Reports()
         {
-            return Utils.netClientDBHelper.getDataSet("SELECT * FROM mes_report_work ORDER BY workorder_code").Tables[0].Rows.Cast<DataRow>().ToArray();
+            return Utils.netClientDBHelper.getDataSet("SELECT * FROM mes_report_work ORDER BY workorder_code, report_code").Tables[0].Rows.Cast<DataRow>().ToArray();
         }
 
         [Fact]
@@ -56,16 +56,17 @@ namespace Backend.Tests
         [Fact]
         public void ReportOfAnOrderWithoutAChildWritesOneRowAndFailedBatchesWriteNothing()
         {
-            Assert.True(station.ExecuteReportWork(Order("WO-2"), "60", "12", "BG0002", "1", "2", "CC1", "B2", "0", "C6"));
-            DataRow row = Reports().Single();
-            Assert.Equal("0", row["parent_order"]);
-            Assert.Equal(12.0, Convert.ToDouble(row["quantity_feedback"]));
+            Assert.True(station.ExecuteReportWork(Order("WO-2"), "60", "50", "BG0001", "1", "2", "CC1", "B2", "0", "C6"));
+            Assert.True(station.ExecuteReportWork(Order("WO-2"), "60", "22.5", "BG0002", "1", "2", "CC1", "B2", "0", "C6"));
+            Assert.Equal(new[] { "0", "0" }, Reports().Select(r => r["parent_order"].ToString()));
+            // A fraction read back after a whole quantity keeps it, as SQL Server's decimals do.
+            Assert.Equal(new[] { 50.0, 22.5 }, Reports().Select(r => Convert.ToDouble(r["quantity_feedback"])));
 
             // A failing statement rolls the whole batch back.
             List<string> sqls = station.GetExecuteReportWorkSql(Order("WO-1"), "120", "30", "BG0003", "1", "2", "CC1", "B1", "0", "C6");
             sqls.Add("INSERT INTO no_such_table VALUES (1)");
             Assert.False(station.GetExecuteReportWorkSql(sqls));
-            Assert.Single(Reports());
+            Assert.Equal(2, Reports().Length);
         }
 
         [Fact]

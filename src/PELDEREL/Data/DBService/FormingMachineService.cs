@@ -274,9 +274,8 @@ where res.taskcode = '0' and equipmentCode = 'C6' and res.OrderCode is not null 
         {
             List<string> listString = new List<string>();
             string insertLog2 = "";
-            // Only "w2" counts as pausing. Any other status is logged as a resume, with old_value
-            // 'w4'. The new status is written to new_value either way.
-            if (status.Equals("w2"))
+            // The new status "w4" pauses (logged w2 -> w4); any other resumes (logged w4 -> status).
+            if (status.Equals("w4"))
             {
                 insertLog2 = string.Format(@"INSERT INTO [dbo].[mes_operation_log] 
                                 ([id], [user_id], [user_name], [operation_type], [operation_time], 
@@ -314,9 +313,7 @@ where res.taskcode = '0' and equipmentCode = 'C6' and res.OrderCode is not null 
         public bool InsertData(FoamingMacModel formingModel)
         {
             // Values are concatenated into the SQL text, so each caller-supplied value goes
-            // through SqlText. Note that GetDate() is written inside quotes here, so the columns
-            // receive the text 'GetDate()' rather than the server time, unlike the other inserts
-            // in this class. status is fixed at '4', rfid_status at '1', taskcode at '0' and state
+            // through SqlText. status is fixed at '4', rfid_status at '1', taskcode at '0' and state
             // at '1'. The equipment code comes from the DeviceCode app setting, not from the
             // model.
             string sql = @"INSERT INTO [mes_material_transfer_result] (
@@ -339,8 +336,8 @@ where res.taskcode = '0' and equipmentCode = 'C6' and res.OrderCode is not null 
 VALUES
 	(
 		'" + CommonFunc.Common.GetUUID() + "',"
-+"'GetDate()',"
-+"'GetDate()',"
++"GetDate(),"
++"GetDate(),"
 +"'"+ SqlText(Utils.GetAppSetting("DeviceCode")) + "',"
 +"'" + SqlText(formingModel.workorder_id) + "',"
 +"'" + SqlText(formingModel.product_code) + "',"
@@ -348,11 +345,11 @@ VALUES
 +"'" + SqlText(formingModel.rfid) + "',"
 +"'',"
 +"'4',"
-+"'GetDate()',"
++"GetDate(),"
 +"'1',"
 +"'0',"
 +"'1',"
-+@"'GetDate()'
++@"GetDate()
 	);";
             // Succeeds only when at least one row was inserted.
             int result = Utils.netClientDBHelper.executeUpdate(sql);
