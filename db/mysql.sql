@@ -207,7 +207,7 @@ CREATE TABLE basedata_offproductinfo (
   ProductBarno VARCHAR(50),
   MaterialNo VARCHAR(50),
   LineNo INT,
-  IsDeleted INT DEFAULT 0,
+  IsDeleted INT NOT NULL DEFAULT 0,
   CreateTime DATETIME,
   CreateId INT,
   CreateBy LONGTEXT,

@@ -45,6 +45,7 @@ namespace Backend.Tests
             Assert.Equal("12", DBService.GetSystemConfigItem("LineSpeed"));
             Assert.Equal(1, FinishProdDBService.SetSystemConfigItem("LineSpeed", "15"));
             Assert.Equal("15", FinishProdDBService.GetSystemConfigItem("LineSpeed"));
+            Assert.Equal("", FinishProdDBService.GetSystemConfigItem("Missing"));
             Assert.Equal(0, DBService.SetSystemConfigItem("Missing", "1"));
         }
     }

@@ -43,6 +43,7 @@ namespace Backend.Tests
             Assert.Equal("板", records.Rows[0]["product_name"]);
             Assert.Equal("RF5", rooms.GetDringRoomData("H1", 2).Rows.Cast<DataRow>().Single()["rfid_no"]);
             Assert.Null(rooms.GetDringRoomData("H1", 3));
+            Assert.Null(rooms.GetDringRoomData("H2", 1));
 
             DataTable climate = rooms.GetTemperAndHumilly("H1");
             Assert.Equal(new[] { "0", "80" }, climate.Rows.Cast<DataRow>().Select(r => r[0].ToString()).OrderBy(v => v));

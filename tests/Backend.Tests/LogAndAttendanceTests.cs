@@ -53,15 +53,19 @@ namespace Backend.Tests
             Assert.Equal("08:00-17:00", record["attendance_time"]);
             Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), record["attendance_date"]);
             Assert.Null(finishProd.GetAttendanceRecord("C7"));
-            Assert.Single(finishProd.GetExistAttendanceRecord("C7").Rows);
+            Assert.Single(finishProd.GetExistAttendanceRecord("C6").Rows);
+            Assert.Null(finishProd.GetExistAttendanceRecord("C7"));
 
             // Clocked in two and a half hours ago: clocking out records 2.5 working hours.
             Utils.netClientDBHelper.executeUpdate("UPDATE mes_attendance_records SET start_time = '" + DateTime.Now.AddMinutes(-150).ToString("yyyy-MM-dd HH:mm:ss") + "'");
+            // An earlier day's record on the same device keeps its clock-out.
+            Databases.Mes("INSERT INTO mes_attendance_records (id, user_id, start_time, start_addr, attendance_date, work_hours) VALUES ('old', 'u1', '2026-05-01 08:00:00', 'C6', '2026-05-01', 8)");
             Assert.Equal(2.5, Convert.ToDouble(finishProd.GetAttendanceRecord("C6").Rows[0]["diff"]));
             Assert.True(finishProd.UpdateAttendanceRecord("u1", "C6"));
             DataRow closed = finishProd.GetAttendanceRecord("C6").Rows[0];
             Assert.Equal(2.5, Convert.ToDouble(closed["work_hours"]));
             Assert.Equal("C6", closed["end_addr"]);
+            Assert.Equal(8.0, Convert.ToDouble(Utils.netClientDBHelper.getScalar("SELECT work_hours FROM mes_attendance_records WHERE id = 'old'")));
             Assert.False(finishProd.UpdateAttendanceRecord("u1", "C7"));
         }
 

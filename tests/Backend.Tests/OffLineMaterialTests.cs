@@ -79,9 +79,10 @@ namespace Backend.Tests
             Assert.Equal(2, FinishProdDBService.GetOffLineMaterialByMESView("2026-05-03 00:00:00", "2026-04-30 00:00:00").Rows.Count);
             Assert.Null(DBService.GetOffLineMaterialByMESView("2026-04-30 00:00:00", "2026-04-01 00:00:00"));
 
-            Assert.True(new DBService().AddOffProductInfo(new OffProductInfo { ProductBarno = "PB1", MaterialNo = "M1", LineNo = 2 }) > 0);
+            Assert.True(new DBService().AddOffProductInfo(new OffProductInfo { ProductBarno = "PB1", MaterialNo = "M1", LineNo = 2, CreateTime = old.CreateTime, CreateBy = "li" }) > 0);
             Assert.True(new FinishProdDBService().AddOffProductInfo(new OffProductInfo { ProductBarno = "PB2", MaterialNo = "M1", LineNo = 3 }) > 0);
             Assert.Equal(5L, Convert.ToInt64(CommonFunc.DbHelperSQLServer.ExecuteScalar("select sum(LineNo) from basedata_offproductinfo")));
+            Assert.Equal("li", CommonFunc.DbHelperSQLServer.ExecuteScalar("select CreateBy from basedata_offproductinfo where CreateTime = '2026-05-02 08:00:00'"));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace CentralControl.BaseData
 {
     /// <summary>
@@ -8,5 +10,12 @@ namespace CentralControl.BaseData
         public string ProductBarno { get; set; }
         public string MaterialNo { get; set; }
         public int LineNo { get; set; }
+        public int IsDeleted { get; set; }
+        public DateTime CreateTime { get; set; }
+        public int CreateId { get; set; }
+        public string CreateBy { get; set; }
+        public DateTime ModifyTime { get; set; }
+        public int ModifyId { get; set; }
+        public string ModifyBy { get; set; }
     }
 }

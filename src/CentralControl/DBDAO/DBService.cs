@@ -442,7 +442,7 @@ namespace CentralControl.DBDAO
 
             object obj = CommonFunc.DbHelperSQLServer.ExecuteScalar(strSql, new MySqlParameter[] { new MySqlParameter("@settingno", settingno ?? "") });
 
-            return obj.ToString();
+            return Convert.ToString(obj);
 
         }
         public static int GetClearMaterial(string where)
@@ -1612,6 +1612,13 @@ ORDER BY  a.AreaNo desc";
             parameters[0].Value = model.ProductBarno;
             parameters[1].Value = model.MaterialNo;
             parameters[2].Value = model.LineNo;
+            parameters[3].Value = model.IsDeleted;
+            parameters[4].Value = model.CreateTime;
+            parameters[5].Value = model.CreateId;
+            parameters[6].Value = model.CreateBy;
+            parameters[7].Value = model.ModifyTime;
+            parameters[8].Value = model.ModifyId;
+            parameters[9].Value = model.ModifyBy;
 
             object obj = CommonFunc.DbHelperSQLServer.ExecuteScalar(strSql.ToString(), parameters);
             if (obj == null)

@@ -51,7 +51,9 @@ namespace PELDEREL.Data.DBService
             string sql = "SELECT * FROM [dbo].[base_equipment_attached] WITH (NOLOCK) where device_code=@devicecode and property='Intheoven' ;";
             DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(sql, new SqlParameter("@devicecode", (object)devicecode ?? DBNull.Value));
             // Column index 5 of the first 'Intheoven' row for this device sets how many recent
-            // records the next query returns through TOP.
+            // records the next query returns through TOP. A device without that row has none.
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                return null;
             string table= ds.Tables[0].Rows[0][5].ToString();
 
             // RowNumber counts from 1 at the newest record. The inout value is compared to the

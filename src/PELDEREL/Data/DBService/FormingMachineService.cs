@@ -222,18 +222,18 @@ where equipmentCode = @devicecode and work_date = @workDate and ord.workorder_co
         public DataTable GetCompleteHistoryList(string devicecode)
         {
 
-            // The equipment code is fixed as 'C6' and taskcode as '0' in the query text, so the
-            // devicecode argument is not used. Rows are ordered by plan_time.
+            // The equipment code is the devicecode argument and taskcode is fixed as '0'. Rows are
+            // ordered by plan_time.
             string sql = @"SELECT ord.workorder_id,ord.workorder_code,res.OrderCode,ord.product_name,product_code,isnull(car_num,0) as car_num,
 isnull([begin],'1900-01-01 08:00:00') as [begin],ord.status ,ord.route_code,ord.attr1,work_batch_code,res.taskcode,res.rfid,plan_time ,res.update_time
 FROM [dbo].[mes_material_transfer_result] res
 LEFT JOIN pro_order_workorder ord on res.OrderCode = ord.workorder_id
 left JOIN pro_wet_material_plan_detail wet on wet.workorder_id = ord.workorder_id
 LEFT JOIN pro_rfid_process_detail rfid on rfid.workorder_code = ord.workorder_code and rfid.rfid = res.rfid
-where res.taskcode = '0' and equipmentCode = 'C6' and res.OrderCode is not null " +
+where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is not null " +
 " ORDER BY plan_time; ";
 
-            DataSet ds = Utils.netClientDBHelper.getDataSet(sql);
+            DataSet ds = Utils.netClientDBHelper.getDataSet(sql, new SqlParameter("@devicecode", devicecode ?? ""));
 
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {

@@ -144,7 +144,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         public bool UpdateAttendanceRecord(string userID, string deviceCode){
              string str =
                 $@" UPDATE mes_attendance_records set end_time = GETDATE(),end_addr = '{SqlText(deviceCode)}',work_hours = Convert(DECIMAL(12,2),DATEDIFF((MINUTE), start_time,  GetDate()) / 60.00)
-        where user_id = '{SqlText(userID)}' and start_addr = '{SqlText(deviceCode)}' ";
+        where user_id = '{SqlText(userID)}' and start_addr = '{SqlText(deviceCode)}' and attendance_date = CONVERT(VARCHAR(10), GetDate() , 120)";
                 int count = Utils.netClientDBHelper.executeUpdate(str);
             return count > 0;
         }
@@ -172,8 +172,8 @@ namespace PELDEREL.Dats.DBServiceFinishProd
             string str = $@" select id,	user_id,	user_name,	attendance_status,	sex,	age,
     id_number,	start_time,	start_addr,	end_time,	end_addr,	attendance_time,
 	attendance_date,	work_hours,	create_time
-    from mes_attendance_records where attendance_date = CONVERT(VARCHAR(10), GetDate() , 120)";
-            DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(str);
+    from mes_attendance_records where start_addr = @deviceCode and attendance_date = CONVERT(VARCHAR(10), GetDate() , 120)";
+            DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(str, new SqlParameter("@deviceCode", deviceCode ?? ""));
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 return ds.Tables[0];
             else return null;
@@ -357,7 +357,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
                     new MySqlParameter("@settingno", settingno ?? "")
                                    };
             object content = DbHelperSQLServer.ExecuteScalar(strSql, parameters);
-            return content.ToString();
+            return Convert.ToString(content);
         }
         /// <summary>
         /// 清空车辆上的物料信息
@@ -1672,6 +1672,13 @@ ORDER BY  a.AreaNo desc";
             parameters[0].Value = model.ProductBarno;
             parameters[1].Value = model.MaterialNo;
             parameters[2].Value = model.LineNo;
+            parameters[3].Value = model.IsDeleted;
+            parameters[4].Value = model.CreateTime;
+            parameters[5].Value = model.CreateId;
+            parameters[6].Value = model.CreateBy;
+            parameters[7].Value = model.ModifyTime;
+            parameters[8].Value = model.ModifyId;
+            parameters[9].Value = model.ModifyBy;
 
             object obj = DbHelperSQLServer.ExecuteScalar(databaseString.ToString(), parameters);
             if (obj == null)
