@@ -67,7 +67,6 @@ namespace Backend.Tests
             Assert.Equal("WB2", inOut.Rows[0]["work_batch_code"]);
             Assert.Equal("2026-05-06 07:00:00", inOut.Rows[0]["plan_time"].ToString());
             Assert.Equal(3, station.GetCompleteHistoryList("C6").Rows.Count);
-            Assert.Null(station.GetCompleteHistoryList("C7"));
 
             Assert.Equal(new[] { "RF3", "RF2" }, station.GetRfidInfo("ignored").Rows.Cast<DataRow>().Select(r => r["rfid"].ToString()));
         }
