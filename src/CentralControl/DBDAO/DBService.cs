@@ -30,10 +30,10 @@ namespace CentralControl.DBDAO
 
             List<CarProduct> list = new List<CarProduct>();
 
-            var dsCustomer = DbHelperSQLServer.Query(sqlstr.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            var ds = DbHelperSQLServer.Query(sqlstr.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow dr in dsCustomer.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     var model = new CarProduct();
                     if (dr["id"] != DBNull.Value)
@@ -109,11 +109,11 @@ namespace CentralControl.DBDAO
         /// <returns></returns>
         public DataTable GetFactoryInfo(string sitecode)
         {
-            string strWhere = "select factory_name from sys_factory where factory_code = @sitecode";
-            DataSet dsdpApiScan = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(strWhere, new SqlParameter[] { new SqlParameter("@sitecode", sitecode ?? "") });
-            if (dsdpApiScan != null && dsdpApiScan.Tables.Count > 0 && dsdpApiScan.Tables[0].Rows.Count > 0)
+            string strSql = "select factory_name from sys_factory where factory_code = @sitecode";
+            DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(strSql, new SqlParameter[] { new SqlParameter("@sitecode", sitecode ?? "") });
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                return dsdpApiScan.Tables[0];
+                return ds.Tables[0];
             }
             return null;
         }
@@ -145,13 +145,13 @@ namespace CentralControl.DBDAO
         /// <returns></returns>
         public DataTable GetErrorMessage()
         {
-            string strWhere = "select base_production_order_split.*,base_materialinfobom.materiel_box_no from base_production_order_split "
+            string strSql = "select base_production_order_split.*,base_materialinfobom.materiel_box_no from base_production_order_split "
                             + " left join base_materialinfobom on base_production_order_split.prod_code=base_materialinfobom.materiel_finish_no "
                             + "where UpQuantity<Quantity and UpQuantity-DownQuantity<50 order by RAND() desc limit 1;";
-            DataSet dsdpApiScan = CommonFunc.DbHelperSQLServer.Query(strWhere);
-            if (dsdpApiScan != null && dsdpApiScan.Tables.Count > 0 && dsdpApiScan.Tables[0].Rows.Count > 0)
+            DataSet ds = CommonFunc.DbHelperSQLServer.Query(strSql);
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                return dsdpApiScan.Tables[0];
+                return ds.Tables[0];
             }
             return null;
         }
@@ -162,11 +162,11 @@ namespace CentralControl.DBDAO
         /// <returns></returns>
         public DataTable GetFlag(string flag_no)
         {
-            string strWhere = "select * from base_flag where flag_no =@flag_no;";
-            DataSet dsdpApiScan = CommonFunc.DbHelperSQLServer.Query(strWhere, new MySqlParameter[] { new MySqlParameter("@flag_no", flag_no ?? "") });
-            if (dsdpApiScan != null && dsdpApiScan.Tables.Count > 0 && dsdpApiScan.Tables[0].Rows.Count > 0)
+            string strSql = "select * from base_flag where flag_no =@flag_no;";
+            DataSet ds = CommonFunc.DbHelperSQLServer.Query(strSql, new MySqlParameter[] { new MySqlParameter("@flag_no", flag_no ?? "") });
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                return dsdpApiScan.Tables[0];
+                return ds.Tables[0];
             }
             return null;
         }
@@ -248,10 +248,10 @@ namespace CentralControl.DBDAO
 
             List<CarMaterial> list = new List<CarMaterial>();
 
-            var dsCustomer = DbHelperSQLServer.Query(sqlstr.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            var ds = DbHelperSQLServer.Query(sqlstr.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow dr in dsCustomer.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     var model = new CarMaterial();
                     if (dr["id"] != DBNull.Value)
@@ -398,10 +398,10 @@ namespace CentralControl.DBDAO
             if (!string.IsNullOrWhiteSpace(strWhere))
                 sqlstr.Append(" where " + strWhere);
             List<BaseData.MaterialBom> list = new List<BaseData.MaterialBom>();
-            var dsCustomer = DbHelperSQLServer.Query(sqlstr.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            var ds = DbHelperSQLServer.Query(sqlstr.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow dr in dsCustomer.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     var model = new MaterialBom();
                     if (dr["Id"] != DBNull.Value)
@@ -506,11 +506,11 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
   where a.IsDeleted=0  order by a.createtime  
 
 ";
-            DataSet dsdpApiScan = CommonFunc.DbHelperSQLServer.Query(strSql);
+            DataSet ds = CommonFunc.DbHelperSQLServer.Query(strSql);
 
-            if (dsdpApiScan != null && dsdpApiScan.Tables.Count > 0 && dsdpApiScan.Tables[0].Rows.Count > 0)
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                return dsdpApiScan.Tables[0];
+                return ds.Tables[0];
 
             }
             return null;
@@ -641,8 +641,8 @@ where 1=1 and
         public List<BaseEquipment> GeteqmentInfo()
         {
             List<BaseEquipment> list = new List<BaseEquipment>();
-            string strwhere = $@"SELECT * FROM base_equipment WHERE 1=1";
-            DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(strwhere);
+            string strSql = $@"SELECT * FROM base_equipment WHERE 1=1";
+            DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(strSql);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 DataTable dt = ds.Tables[0];
@@ -1472,61 +1472,61 @@ ORDER BY  a.AreaNo desc";
             List<OffLineMaterialList> list = new List<OffLineMaterialList>();
 
             var sqlstr = $@"select *  FROM basedata_offlinemateriallist   where isdeleted=0 {strwhere}   order by createtime; ";
-            var dsCustomer = DbHelperSQLServer.Query(sqlstr);
-            if (dsCustomer != null && dsCustomer.Tables.Count > 0)
+            var ds = DbHelperSQLServer.Query(sqlstr);
+            if (ds != null && ds.Tables.Count > 0)
             {
                 // 返回 Model
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     OffLineMaterialList model = new OffLineMaterialList();
-                    if (dsCustomer.Tables[0].Rows[n]["Id"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id"].ToString() != "")
                     {
-                        model.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id"].ToString());
+                        model.Id = int.Parse(ds.Tables[0].Rows[n]["Id"].ToString());
                     }
-                    model.MaterialNo = dsCustomer.Tables[0].Rows[n]["MaterialNo"].ToString();
-                    model.ProductBarNo = dsCustomer.Tables[0].Rows[n]["ProductBarNo"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["Number"].ToString() != "")
+                    model.MaterialNo = ds.Tables[0].Rows[n]["MaterialNo"].ToString();
+                    model.ProductBarNo = ds.Tables[0].Rows[n]["ProductBarNo"].ToString();
+                    if (ds.Tables[0].Rows[n]["Number"].ToString() != "")
                     {
-                        model.Number = int.Parse(dsCustomer.Tables[0].Rows[n]["Number"].ToString());
+                        model.Number = int.Parse(ds.Tables[0].Rows[n]["Number"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["CarCode"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["CarCode"].ToString() != "")
                     {
-                        model.CarCode = dsCustomer.Tables[0].Rows[n]["CarCode"].ToString();
+                        model.CarCode = ds.Tables[0].Rows[n]["CarCode"].ToString();
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsOver"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsOver"].ToString() != "")
                     {
-                        model.IsOver = int.Parse(dsCustomer.Tables[0].Rows[n]["IsOver"].ToString());
+                        model.IsOver = int.Parse(ds.Tables[0].Rows[n]["IsOver"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsDeleted"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsDeleted"].ToString() != "")
                     {
-                        model.IsDeleted = dsCustomer.Tables[0].Rows[n]["IsDeleted"].ToString() == "False" ? 0 : 1;
+                        model.IsDeleted = ds.Tables[0].Rows[n]["IsDeleted"].ToString() == "False" ? 0 : 1;
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["CreateTime"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["CreateTime"].ToString() != "")
                     {
-                        model.CreateTime = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["CreateTime"].ToString());
+                        model.CreateTime = DateTime.Parse(ds.Tables[0].Rows[n]["CreateTime"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["CreateId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["CreateId"].ToString() != "")
                     {
-                        model.CreateId = int.Parse(dsCustomer.Tables[0].Rows[n]["CreateId"].ToString());
+                        model.CreateId = int.Parse(ds.Tables[0].Rows[n]["CreateId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LeftNoData"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LeftNoData"].ToString() != "")
                     {
-                        model.LeftNoData = int.Parse(dsCustomer.Tables[0].Rows[n]["LeftNoData"].ToString());
+                        model.LeftNoData = int.Parse(ds.Tables[0].Rows[n]["LeftNoData"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["RightNoData"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["RightNoData"].ToString() != "")
                     {
-                        model.RightNoData = int.Parse(dsCustomer.Tables[0].Rows[n]["RightNoData"].ToString());
+                        model.RightNoData = int.Parse(ds.Tables[0].Rows[n]["RightNoData"].ToString());
                     }
-                    model.CreateBy = dsCustomer.Tables[0].Rows[n]["CreateBy"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["ModifyTime"].ToString() != "")
+                    model.CreateBy = ds.Tables[0].Rows[n]["CreateBy"].ToString();
+                    if (ds.Tables[0].Rows[n]["ModifyTime"].ToString() != "")
                     {
-                        model.ModifyTime = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["ModifyTime"].ToString());
+                        model.ModifyTime = DateTime.Parse(ds.Tables[0].Rows[n]["ModifyTime"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["ModifyId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["ModifyId"].ToString() != "")
                     {
-                        model.ModifyId = int.Parse(dsCustomer.Tables[0].Rows[n]["ModifyId"].ToString());
+                        model.ModifyId = int.Parse(ds.Tables[0].Rows[n]["ModifyId"].ToString());
                     }
-                    model.ModifyBy = dsCustomer.Tables[0].Rows[n]["ModifyBy"].ToString();
+                    model.ModifyBy = ds.Tables[0].Rows[n]["ModifyBy"].ToString();
 
 
                     list.Add(model);
@@ -1672,111 +1672,111 @@ ORDER BY  a.AreaNo desc";
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append(@"     select * from  basedata_nodeprecuss a  INNER join  basedata_nodesetting   b on a.PreNodeId=b.Id INNER join  basedata_nodesetting  c  on a.AfterNodeId=c.Id  where a.isdeleted=0;");
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
             List<NodePrecuss> list = new List<NodePrecuss>();
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     NodePrecuss model = new NodePrecuss();
-                    if (dsCustomer.Tables[0].Rows[n]["Id"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id"].ToString() != "")
                     {
-                        model.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id"].ToString());
+                        model.Id = int.Parse(ds.Tables[0].Rows[n]["Id"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["PreNodeId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["PreNodeId"].ToString() != "")
                     {
-                        model.PreNodeId = int.Parse(dsCustomer.Tables[0].Rows[n]["PreNodeId"].ToString());
+                        model.PreNodeId = int.Parse(ds.Tables[0].Rows[n]["PreNodeId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["AfterNodeId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["AfterNodeId"].ToString() != "")
                     {
-                        model.AfterNodeId = int.Parse(dsCustomer.Tables[0].Rows[n]["AfterNodeId"].ToString());
+                        model.AfterNodeId = int.Parse(ds.Tables[0].Rows[n]["AfterNodeId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["NodeValue"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["NodeValue"].ToString() != "")
                     {
-                        model.NodeValue = int.Parse(dsCustomer.Tables[0].Rows[n]["NodeValue"].ToString());
+                        model.NodeValue = int.Parse(ds.Tables[0].Rows[n]["NodeValue"].ToString());
                     }
 
                     model.PreNodeSetting = new NodeSetting();
-                    if (dsCustomer.Tables[0].Rows[n]["Id1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id1"].ToString() != "")
                     {
-                        model.PreNodeSetting.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id1"].ToString());
+                        model.PreNodeSetting.Id = int.Parse(ds.Tables[0].Rows[n]["Id1"].ToString());
                     }
-                    model.PreNodeSetting.NodeNo = dsCustomer.Tables[0].Rows[n]["NodeNo"].ToString();
-                    model.PreNodeSetting.NodeDesc = dsCustomer.Tables[0].Rows[n]["NodeDesc"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["PlcId"].ToString() != "")
+                    model.PreNodeSetting.NodeNo = ds.Tables[0].Rows[n]["NodeNo"].ToString();
+                    model.PreNodeSetting.NodeDesc = ds.Tables[0].Rows[n]["NodeDesc"].ToString();
+                    if (ds.Tables[0].Rows[n]["PlcId"].ToString() != "")
                     {
-                        model.PreNodeSetting.PlcId1 = int.Parse(dsCustomer.Tables[0].Rows[n]["PlcId"].ToString());
+                        model.PreNodeSetting.PlcId1 = int.Parse(ds.Tables[0].Rows[n]["PlcId"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["NodeType"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["NodeType"].ToString() != "")
                     {
-                        model.PreNodeSetting.NodeType = int.Parse(dsCustomer.Tables[0].Rows[n]["NodeType"].ToString());
+                        model.PreNodeSetting.NodeType = int.Parse(ds.Tables[0].Rows[n]["NodeType"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LineAreaId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LineAreaId"].ToString() != "")
                     {
-                        model.PreNodeSetting.LineAreaId = int.Parse(dsCustomer.Tables[0].Rows[n]["LineAreaId"].ToString());
+                        model.PreNodeSetting.LineAreaId = int.Parse(ds.Tables[0].Rows[n]["LineAreaId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsStaticNumber"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsStaticNumber"].ToString() != "")
                     {
-                        model.PreNodeSetting.IsStaticNumber = int.Parse(dsCustomer.Tables[0].Rows[n]["IsStaticNumber"].ToString());
+                        model.PreNodeSetting.IsStaticNumber = int.Parse(ds.Tables[0].Rows[n]["IsStaticNumber"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsClearCar"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsClearCar"].ToString() != "")
                     {
-                        model.PreNodeSetting.IsClearCar = int.Parse(dsCustomer.Tables[0].Rows[n]["IsClearCar"].ToString());
+                        model.PreNodeSetting.IsClearCar = int.Parse(ds.Tables[0].Rows[n]["IsClearCar"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftip"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftip = dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString();
+                        model.PreNodeSetting.LocalThriftip = ds.Tables[0].Rows[n]["LocalThriftip"].ToString();
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftport"].ToString() != "")
                     {
-                        model.PreNodeSetting.LocalThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString());
+                        model.PreNodeSetting.LocalThriftport = int.Parse(ds.Tables[0].Rows[n]["LocalThriftport"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["ServerThriftport"].ToString() != "")
                     {
-                        model.PreNodeSetting.ServerThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString());
+                        model.PreNodeSetting.ServerThriftport = int.Parse(ds.Tables[0].Rows[n]["ServerThriftport"].ToString());
                     }
 
 
                     model.AfterNodeSetting = new NodeSetting();
-                    if (dsCustomer.Tables[0].Rows[n]["Id2"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id2"].ToString() != "")
                     {
-                        model.AfterNodeSetting.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id2"].ToString());
+                        model.AfterNodeSetting.Id = int.Parse(ds.Tables[0].Rows[n]["Id2"].ToString());
                     }
-                    model.AfterNodeSetting.NodeNo = dsCustomer.Tables[0].Rows[n]["NodeNo1"].ToString();
-                    model.AfterNodeSetting.NodeDesc = dsCustomer.Tables[0].Rows[n]["NodeDesc1"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["PlcId1"].ToString() != "")
+                    model.AfterNodeSetting.NodeNo = ds.Tables[0].Rows[n]["NodeNo1"].ToString();
+                    model.AfterNodeSetting.NodeDesc = ds.Tables[0].Rows[n]["NodeDesc1"].ToString();
+                    if (ds.Tables[0].Rows[n]["PlcId1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.PlcId1 = int.Parse(dsCustomer.Tables[0].Rows[n]["PlcId1"].ToString());
+                        model.AfterNodeSetting.PlcId1 = int.Parse(ds.Tables[0].Rows[n]["PlcId1"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["NodeType1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["NodeType1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.NodeType = int.Parse(dsCustomer.Tables[0].Rows[n]["NodeType1"].ToString());
+                        model.AfterNodeSetting.NodeType = int.Parse(ds.Tables[0].Rows[n]["NodeType1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LineAreaId1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LineAreaId1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.LineAreaId = int.Parse(dsCustomer.Tables[0].Rows[n]["LineAreaId1"].ToString());
+                        model.AfterNodeSetting.LineAreaId = int.Parse(ds.Tables[0].Rows[n]["LineAreaId1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsStaticNumber1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsStaticNumber1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.IsStaticNumber = int.Parse(dsCustomer.Tables[0].Rows[n]["IsStaticNumber1"].ToString());
+                        model.AfterNodeSetting.IsStaticNumber = int.Parse(ds.Tables[0].Rows[n]["IsStaticNumber1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsClearCar1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsClearCar1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.IsClearCar = int.Parse(dsCustomer.Tables[0].Rows[n]["IsClearCar1"].ToString());
+                        model.AfterNodeSetting.IsClearCar = int.Parse(ds.Tables[0].Rows[n]["IsClearCar1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftip1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftip1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.LocalThriftip = dsCustomer.Tables[0].Rows[n]["LocalThriftip1"].ToString();
+                        model.AfterNodeSetting.LocalThriftip = ds.Tables[0].Rows[n]["LocalThriftip1"].ToString();
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftport1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftport1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.LocalThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["LocalThriftport1"].ToString());
+                        model.AfterNodeSetting.LocalThriftport = int.Parse(ds.Tables[0].Rows[n]["LocalThriftport1"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["ServerThriftport1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["ServerThriftport1"].ToString() != "")
                     {
-                        model.AfterNodeSetting.ServerThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["ServerThriftport1"].ToString());
+                        model.AfterNodeSetting.ServerThriftport = int.Parse(ds.Tables[0].Rows[n]["ServerThriftport1"].ToString());
                     }
 
                     list.Add(model);
@@ -1795,120 +1795,120 @@ ORDER BY  a.AreaNo desc";
             strSql.Append(@"  select * from  basedata_carrealinfo  a 
 left join basedata_nodesetting b  on a.CurrNodeId=b.Id 
     where a.isdeleted=0   order by a.OptDt  ");
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
             List<CarRealInfo> list = new List<CarRealInfo>();
 
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     CarRealInfo model = new CarRealInfo();
-                    model.CarNo = dsCustomer.Tables[0].Rows[n]["CarNo"].ToString();
+                    model.CarNo = ds.Tables[0].Rows[n]["CarNo"].ToString();
                     
                     model.LoadingMaterial = materialist.Where(t => t.carNo == model.CarNo).ToList();
                     model.LoadingProduct = productlist.Where(t => t.carNo == model.CarNo).ToList();
 
-                    model.MaterialNo = dsCustomer.Tables[0].Rows[n]["MaterialNo"].ToString();
-                    model.MaterialBarNo = dsCustomer.Tables[0].Rows[n]["MaterialBarNo"].ToString();
+                    model.MaterialNo = ds.Tables[0].Rows[n]["MaterialNo"].ToString();
+                    model.MaterialBarNo = ds.Tables[0].Rows[n]["MaterialBarNo"].ToString();
 
-                    if (dsCustomer.Tables[0].Rows[n]["CurrNodeId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["CurrNodeId"].ToString() != "")
                     {
-                        model.CurrNodeId = int.Parse(dsCustomer.Tables[0].Rows[n]["CurrNodeId"].ToString());
+                        model.CurrNodeId = int.Parse(ds.Tables[0].Rows[n]["CurrNodeId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocatorNodeId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocatorNodeId"].ToString() != "")
                     {
-                        model.LocatorNodeId = int.Parse(dsCustomer.Tables[0].Rows[n]["LocatorNodeId"].ToString());
+                        model.LocatorNodeId = int.Parse(ds.Tables[0].Rows[n]["LocatorNodeId"].ToString());
                         model.ProLocatorArea = arealist != null ? arealist.FirstOrDefault(t => t.Id == model.LocatorNodeId) : null;
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsOver"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsOver"].ToString() != "")
                     {
-                        model.IsOver = int.Parse(dsCustomer.Tables[0].Rows[n]["IsOver"].ToString());
+                        model.IsOver = int.Parse(ds.Tables[0].Rows[n]["IsOver"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["HadNumber"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["HadNumber"].ToString() != "")
                     {
-                        model.HadNumber = int.Parse(dsCustomer.Tables[0].Rows[n]["HadNumber"].ToString());
+                        model.HadNumber = int.Parse(ds.Tables[0].Rows[n]["HadNumber"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["LocatorId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocatorId"].ToString() != "")
                     {
-                        model.LocatorId = int.Parse(dsCustomer.Tables[0].Rows[n]["LocatorId"].ToString());
+                        model.LocatorId = int.Parse(ds.Tables[0].Rows[n]["LocatorId"].ToString());
                         model.LocatorArea = arealist != null ? arealist.FirstOrDefault(t => t.Id == model.LocatorId) : null;
 
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["OptDt"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["OptDt"].ToString() != "")
                     {
-                        model.OptDt = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["OptDt"].ToString());
+                        model.OptDt = DateTime.Parse(ds.Tables[0].Rows[n]["OptDt"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["createtime"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["createtime"].ToString() != "")
                     {
-                        model.OutLocatorDt = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["createtime"].ToString());
+                        model.OutLocatorDt = DateTime.Parse(ds.Tables[0].Rows[n]["createtime"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["Id"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id"].ToString() != "")
                     {
-                        model.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id"].ToString());
-                    }
-
-                    if (dsCustomer.Tables[0].Rows[n]["Number"].ToString() != "")
-                    {
-                        model.Number = int.Parse(dsCustomer.Tables[0].Rows[n]["Number"].ToString());
+                        model.Id = int.Parse(ds.Tables[0].Rows[n]["Id"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["OffMaterialId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Number"].ToString() != "")
                     {
-                        model.OffMaterialId = int.Parse(dsCustomer.Tables[0].Rows[n]["OffMaterialId"].ToString());
+                        model.Number = int.Parse(ds.Tables[0].Rows[n]["Number"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["IsOutLocator"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["OffMaterialId"].ToString() != "")
                     {
-                        model.IsOutLocator = int.Parse(dsCustomer.Tables[0].Rows[n]["IsOutLocator"].ToString());
+                        model.OffMaterialId = int.Parse(ds.Tables[0].Rows[n]["OffMaterialId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsProOutLocator"].ToString() != "")
+
+                    if (ds.Tables[0].Rows[n]["IsOutLocator"].ToString() != "")
                     {
-                        model.IsProOutLocator = int.Parse(dsCustomer.Tables[0].Rows[n]["IsProOutLocator"].ToString());
+                        model.IsOutLocator = int.Parse(ds.Tables[0].Rows[n]["IsOutLocator"].ToString());
+                    }
+                    if (ds.Tables[0].Rows[n]["IsProOutLocator"].ToString() != "")
+                    {
+                        model.IsProOutLocator = int.Parse(ds.Tables[0].Rows[n]["IsProOutLocator"].ToString());
                     }
 
                     model.CurrNodeSetting = new NodeSetting();
-                    if (dsCustomer.Tables[0].Rows[n]["Id1"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id1"].ToString() != "")
                     {
-                        model.CurrNodeSetting.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id1"].ToString());
+                        model.CurrNodeSetting.Id = int.Parse(ds.Tables[0].Rows[n]["Id1"].ToString());
                     }
-                    model.CurrNodeSetting.NodeNo = dsCustomer.Tables[0].Rows[n]["NodeNo"].ToString();
-                    model.CurrNodeSetting.NodeDesc = dsCustomer.Tables[0].Rows[n]["NodeDesc"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["PlcId"].ToString() != "")
+                    model.CurrNodeSetting.NodeNo = ds.Tables[0].Rows[n]["NodeNo"].ToString();
+                    model.CurrNodeSetting.NodeDesc = ds.Tables[0].Rows[n]["NodeDesc"].ToString();
+                    if (ds.Tables[0].Rows[n]["PlcId"].ToString() != "")
                     {
-                        model.CurrNodeSetting.PlcId1 = int.Parse(dsCustomer.Tables[0].Rows[n]["PlcId"].ToString());
+                        model.CurrNodeSetting.PlcId1 = int.Parse(ds.Tables[0].Rows[n]["PlcId"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["NodeType"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["NodeType"].ToString() != "")
                     {
-                        model.CurrNodeSetting.NodeType = int.Parse(dsCustomer.Tables[0].Rows[n]["NodeType"].ToString());
+                        model.CurrNodeSetting.NodeType = int.Parse(ds.Tables[0].Rows[n]["NodeType"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LineAreaId"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LineAreaId"].ToString() != "")
                     {
-                        model.CurrNodeSetting.LineAreaId = int.Parse(dsCustomer.Tables[0].Rows[n]["LineAreaId"].ToString());
+                        model.CurrNodeSetting.LineAreaId = int.Parse(ds.Tables[0].Rows[n]["LineAreaId"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsStaticNumber"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsStaticNumber"].ToString() != "")
                     {
-                        model.CurrNodeSetting.IsStaticNumber = int.Parse(dsCustomer.Tables[0].Rows[n]["IsStaticNumber"].ToString());
+                        model.CurrNodeSetting.IsStaticNumber = int.Parse(ds.Tables[0].Rows[n]["IsStaticNumber"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["IsClearCar"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["IsClearCar"].ToString() != "")
                     {
-                        model.CurrNodeSetting.IsClearCar = int.Parse(dsCustomer.Tables[0].Rows[n]["IsClearCar"].ToString());
+                        model.CurrNodeSetting.IsClearCar = int.Parse(ds.Tables[0].Rows[n]["IsClearCar"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftip"].ToString() != "")
                     {
-                        model.CurrNodeSetting.LocalThriftip = dsCustomer.Tables[0].Rows[n]["LocalThriftip"].ToString();
+                        model.CurrNodeSetting.LocalThriftip = ds.Tables[0].Rows[n]["LocalThriftip"].ToString();
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["LocalThriftport"].ToString() != "")
                     {
-                        model.CurrNodeSetting.LocalThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["LocalThriftport"].ToString());
+                        model.CurrNodeSetting.LocalThriftport = int.Parse(ds.Tables[0].Rows[n]["LocalThriftport"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["ServerThriftport"].ToString() != "")
                     {
-                        model.CurrNodeSetting.ServerThriftport = int.Parse(dsCustomer.Tables[0].Rows[n]["ServerThriftport"].ToString());
+                        model.CurrNodeSetting.ServerThriftport = int.Parse(ds.Tables[0].Rows[n]["ServerThriftport"].ToString());
                     }
 
                     list.Add(model);
@@ -1929,18 +1929,18 @@ left join basedata_nodesetting b  on a.CurrNodeId=b.Id
             strSql.Append(@"  select  carno,a.materialno,a.materialbarno,b.areano,a.createtime from  basedata_carrealinfo   a
 left join  basedata_linecatcharea b on a.locatorid=b.id
     where a.isdeleted=0  and isoutlocator=1    order by a.createtime   ");
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
             List<CarRealInfo> list = new List<CarRealInfo>();
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     CarRealInfo model = new CarRealInfo();
-                    model.CarNo = dsCustomer.Tables[0].Rows[n]["carno"].ToString();
-                    model.MaterialNo = dsCustomer.Tables[0].Rows[n]["materialno"].ToString();
-                    model.MaterialBarNo = dsCustomer.Tables[0].Rows[n]["materialbarno"].ToString();
-                    model.LineAreaNo = dsCustomer.Tables[0].Rows[n]["areano"].ToString();
-                    model.TimeStr = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["createtime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                    model.CarNo = ds.Tables[0].Rows[n]["carno"].ToString();
+                    model.MaterialNo = ds.Tables[0].Rows[n]["materialno"].ToString();
+                    model.MaterialBarNo = ds.Tables[0].Rows[n]["materialbarno"].ToString();
+                    model.LineAreaNo = ds.Tables[0].Rows[n]["areano"].ToString();
+                    model.TimeStr = DateTime.Parse(ds.Tables[0].Rows[n]["createtime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
                     list.Add(model);
                 }
 
@@ -1961,22 +1961,22 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
     where  carno=@carno     ");
             MySqlParameter parameter = new MySqlParameter("@carno", carno);
 
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString(), parameter);
+            var ds = DbHelperSQLServer.Query(strSql.ToString(), parameter);
             List<CarRealInfo> list = new List<CarRealInfo>();
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     CarRealInfo model = new CarRealInfo();
-                    model.CarNo = dsCustomer.Tables[0].Rows[n]["carno"].ToString();
-                    model.MaterialNo = dsCustomer.Tables[0].Rows[n]["materialno"].ToString();
-                    model.MaterialBarNo = dsCustomer.Tables[0].Rows[n]["materialbarno"].ToString();
-                    model.LineAreaNo = dsCustomer.Tables[0].Rows[n]["areano"].ToString();
+                    model.CarNo = ds.Tables[0].Rows[n]["carno"].ToString();
+                    model.MaterialNo = ds.Tables[0].Rows[n]["materialno"].ToString();
+                    model.MaterialBarNo = ds.Tables[0].Rows[n]["materialbarno"].ToString();
+                    model.LineAreaNo = ds.Tables[0].Rows[n]["areano"].ToString();
 
-                    model.TimeStr = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["optdt"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                    model.TimeStr = DateTime.Parse(ds.Tables[0].Rows[n]["optdt"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
 
 
-                    model.CurrNodeNo = dsCustomer.Tables[0].Rows[n]["nodeno"].ToString();
+                    model.CurrNodeNo = ds.Tables[0].Rows[n]["nodeno"].ToString();
                     list.Add(model);
                 }
             }
@@ -2009,10 +2009,10 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(@"select  max(createtime)  from basedata_offlinemateriallist_his   where  isdeleted=0 ;");
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0 && dsCustomer.Tables[0].Rows[0][0] != DBNull.Value)
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] != DBNull.Value)
             {
-                return Convert.ToDateTime(dsCustomer.Tables[0].Rows[0][0]);
+                return Convert.ToDateTime(ds.Tables[0].Rows[0][0]);
             }
             return DateTime.Now.AddMinutes(-10);
 
@@ -2070,27 +2070,27 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
             StringBuilder strSql = new StringBuilder();
             strSql.Append(@"select *   from basedata_uplinescancarlist   where  isdeleted=0;");
 
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     UpLineScanCarList model = new UpLineScanCarList();
-                    if (dsCustomer.Tables[0].Rows[n]["Id"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["Id"].ToString() != "")
                     {
-                        model.Id = int.Parse(dsCustomer.Tables[0].Rows[n]["Id"].ToString());
+                        model.Id = int.Parse(ds.Tables[0].Rows[n]["Id"].ToString());
                     }
-                    model.MaterialNo = dsCustomer.Tables[0].Rows[n]["MaterialNo"].ToString();
-                    model.CarNo = dsCustomer.Tables[0].Rows[n]["CarNo"].ToString();
-                    model.LineNo = dsCustomer.Tables[0].Rows[n]["LineNo"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["IsOver"].ToString() != "")
+                    model.MaterialNo = ds.Tables[0].Rows[n]["MaterialNo"].ToString();
+                    model.CarNo = ds.Tables[0].Rows[n]["CarNo"].ToString();
+                    model.LineNo = ds.Tables[0].Rows[n]["LineNo"].ToString();
+                    if (ds.Tables[0].Rows[n]["IsOver"].ToString() != "")
                     {
-                        model.IsOver = int.Parse(dsCustomer.Tables[0].Rows[n]["IsOver"].ToString());
+                        model.IsOver = int.Parse(ds.Tables[0].Rows[n]["IsOver"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["number"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["number"].ToString() != "")
                     {
-                        model.Number = int.Parse(dsCustomer.Tables[0].Rows[n]["number"].ToString());
+                        model.Number = int.Parse(ds.Tables[0].Rows[n]["number"].ToString());
                     }
 
                     list.Add(model);
@@ -2195,46 +2195,46 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
                 strSql.Append(" and " + strWhere);
             }
 
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
             List<Orderplan> list = new List<Orderplan>();
 
-            if (dsCustomer != null && dsCustomer.Tables.Count > 0 && dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                for (int n = 0; n < dsCustomer.Tables[0].Rows.Count; n++)
+                for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                 {
                     Orderplan OrderInfo = new Orderplan();
-                    if (dsCustomer.Tables[0].Rows[n]["id"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["id"].ToString() != "")
                     {
-                        OrderInfo.id = dsCustomer.Tables[0].Rows[n]["id"].ToString();
+                        OrderInfo.id = ds.Tables[0].Rows[n]["id"].ToString();
                     }
-                    OrderInfo.orderNo = dsCustomer.Tables[0].Rows[n]["order_no"].ToString();
-                    OrderInfo.productCode = dsCustomer.Tables[0].Rows[n]["material_no"].ToString();
-                    OrderInfo.productDesc = dsCustomer.Tables[0].Rows[n]["material_name"].ToString();
-                    if (dsCustomer.Tables[0].Rows[n]["product_amount"].ToString() != "")
+                    OrderInfo.orderNo = ds.Tables[0].Rows[n]["order_no"].ToString();
+                    OrderInfo.productCode = ds.Tables[0].Rows[n]["material_no"].ToString();
+                    OrderInfo.productDesc = ds.Tables[0].Rows[n]["material_name"].ToString();
+                    if (ds.Tables[0].Rows[n]["product_amount"].ToString() != "")
                     {
-                        OrderInfo.amount = int.Parse(dsCustomer.Tables[0].Rows[n]["product_amount"].ToString());
-                    }
-
-                    if (dsCustomer.Tables[0].Rows[n]["product_sortno"].ToString() != "")
-                    {
-                        OrderInfo.PlanOrder = int.Parse(dsCustomer.Tables[0].Rows[n]["product_sortno"].ToString());
-                    }
-                    if (dsCustomer.Tables[0].Rows[n]["plan_state"].ToString() != "")
-                    {
-                        OrderInfo.planState = int.Parse(dsCustomer.Tables[0].Rows[n]["plan_state"].ToString());
-                    }
-                    if (dsCustomer.Tables[0].Rows[n]["plan_starttime"].ToString() != "")
-                    {
-                        OrderInfo.planStartTime = DateTime.Parse(dsCustomer.Tables[0].Rows[n]["plan_starttime"].ToString());
+                        OrderInfo.amount = int.Parse(ds.Tables[0].Rows[n]["product_amount"].ToString());
                     }
 
-                    if (dsCustomer.Tables[0].Rows[n]["up_amount"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["product_sortno"].ToString() != "")
                     {
-                        OrderInfo.upAmount = int.Parse (dsCustomer.Tables[0].Rows[n]["up_amount"].ToString());
+                        OrderInfo.PlanOrder = int.Parse(ds.Tables[0].Rows[n]["product_sortno"].ToString());
                     }
-                    if (dsCustomer.Tables[0].Rows[n]["down_amount"].ToString() != "")
+                    if (ds.Tables[0].Rows[n]["plan_state"].ToString() != "")
                     {
-                        OrderInfo.downAmount = int.Parse (dsCustomer.Tables[0].Rows[n]["down_amount"].ToString());
+                        OrderInfo.planState = int.Parse(ds.Tables[0].Rows[n]["plan_state"].ToString());
+                    }
+                    if (ds.Tables[0].Rows[n]["plan_starttime"].ToString() != "")
+                    {
+                        OrderInfo.planStartTime = DateTime.Parse(ds.Tables[0].Rows[n]["plan_starttime"].ToString());
+                    }
+
+                    if (ds.Tables[0].Rows[n]["up_amount"].ToString() != "")
+                    {
+                        OrderInfo.upAmount = int.Parse (ds.Tables[0].Rows[n]["up_amount"].ToString());
+                    }
+                    if (ds.Tables[0].Rows[n]["down_amount"].ToString() != "")
+                    {
+                        OrderInfo.downAmount = int.Parse (ds.Tables[0].Rows[n]["down_amount"].ToString());
                     }
 
                    
@@ -2256,11 +2256,11 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
                 strSql.Append(" and " + strWhere);
             }
 
-            var dsCustomer = DbHelperSQLServer.Query(strSql.ToString());
+            var ds = DbHelperSQLServer.Query(strSql.ToString());
             List<Orderplan> list = new List<Orderplan>();
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                return dsCustomer.Tables[0];
+                return ds.Tables[0];
             }
             return null;
         }
@@ -2859,10 +2859,10 @@ left join basedata_plcsetting f  on  a.PlcId5=f.Id
 
             List<BaseData.MaterialInfo> list = new List<BaseData.MaterialInfo>();
 
-            var dsCustomer = DbHelperSQLServer.Query(sqlstr.ToString());
-            if (dsCustomer.Tables[0].Rows.Count > 0)
+            var ds = DbHelperSQLServer.Query(sqlstr.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow dr in dsCustomer.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     var model = new BaseData.MaterialInfo();
                     if (dr["Id"] != DBNull.Value)

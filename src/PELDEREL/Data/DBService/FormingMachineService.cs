@@ -128,26 +128,23 @@ namespace PELDEREL.Data.DBService
 
         }
         /// <summary>
-        /// The parameters are used positionally and do not match their names: order is bound to
-        /// equipmentCode, devicecode to work_date and shetl to shift_id. Callers must pass the
-        /// equipment code, work date and shift id in that order. Only transfer rows with
-        /// rfid_status '1' are counted.
+        /// Counts the transfer rows with rfid_status '1' of one equipment, work date and shift.
         /// </summary>
-        public string getnumber(string order,string devicecode, string shetl)
+        public string getnumber(string equipmentCode,string workDate, string shiftId)
         {
-            string sql2 = "SELECT COUNT(*) FROM mes_material_transfer_result WHERE equipmentCode=@equipmentCode and work_date=@workDate and shift_id=@shiftId and rfid_status='1'";
-            DataSet ds2 = Utils.netClientDBHelper.getDataSet(sql2, new SqlParameter[]
+            string sql = "SELECT COUNT(*) FROM mes_material_transfer_result WHERE equipmentCode=@equipmentCode and work_date=@workDate and shift_id=@shiftId and rfid_status='1'";
+            DataSet ds = Utils.netClientDBHelper.getDataSet(sql, new SqlParameter[]
             {
-                new SqlParameter("@equipmentCode", order ?? ""),
-                new SqlParameter("@workDate", devicecode ?? ""),
-                new SqlParameter("@shiftId", shetl ?? "")
+                new SqlParameter("@equipmentCode", equipmentCode ?? ""),
+                new SqlParameter("@workDate", workDate ?? ""),
+                new SqlParameter("@shiftId", shiftId ?? "")
             });
             // COUNT(*) with no GROUP BY always yields exactly one row, so the first row is read
             // without a row-count check. The result is "0" when nothing matches, and null only
             // when no table comes back.
-            if (ds2 != null && ds2.Tables.Count > 0)
+            if (ds != null && ds.Tables.Count > 0)
             {
-                string totalcount = ds2.Tables[0].Rows[0][0].ToString();
+                string totalcount = ds.Tables[0].Rows[0][0].ToString();
                 return totalcount;
             }
             return null;
@@ -273,11 +270,11 @@ where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is no
         public bool UpdateWorkOrder(string orderCode, string status,string remark,string type,string deviceCode)
         {
             List<string> listString = new List<string>();
-            string insertLog2 = "";
+            string insertLog;
             // The new status "w4" pauses (logged w2 -> w4); any other resumes (logged w4 -> status).
             if (status.Equals("w4"))
             {
-                insertLog2 = string.Format(@"INSERT INTO [dbo].[mes_operation_log] 
+                insertLog = string.Format(@"INSERT INTO [dbo].[mes_operation_log] 
                                 ([id], [user_id], [user_name], [operation_type], [operation_time], 
                                 [operation_desc], [old_value], [new_value], [device_code],[remark],[order_code]) 
                                 VALUES 
@@ -287,7 +284,7 @@ where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is no
             }
             else
             {
-                insertLog2 = string.Format(@"INSERT INTO [dbo].[mes_operation_log] 
+                insertLog = string.Format(@"INSERT INTO [dbo].[mes_operation_log] 
                                 ([id], [user_id], [user_name], [operation_type], [operation_time], 
                                 [operation_desc], [old_value], [new_value], [device_code],[remark],[order_code]) 
                                 VALUES 
@@ -300,7 +297,7 @@ where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is no
             // call, and its single boolean is the only success signal.
             string sql = "update pro_order_workorder set status = '" + SqlText(status) + "' where workorder_code = '" + SqlText(orderCode) + "'";
             listString.Add(sql);
-            listString.Add(insertLog2);
+            listString.Add(insertLog);
             bool result = Utils.netClientDBHelper.executeBatchSql(listString);
 
             return result;

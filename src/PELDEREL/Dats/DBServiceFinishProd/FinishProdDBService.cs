@@ -444,8 +444,8 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         {
             string strSql =
                 $@"delete from basedata_offlinemateriallist_detail;";
-            int obj = DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return obj;
+            int count = DbHelperSQLServer.ExecuteNonQuery(strSql);
+            return count;
         }
 
  
@@ -601,7 +601,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         /// </summary>
         public List<BaseEquipment> GeteqmentInfo()
         {
-            List<BaseEquipment> eqmentist = new List<BaseEquipment>();
+            List<BaseEquipment> equipmentList = new List<BaseEquipment>();
             string strSql = @"SELECT * FROM base_equipment WHERE 1=1";
 
             DataSet ds = CommonFunc.Tools.Utils.netClientDBHelper.getDataSet(strSql);
@@ -612,7 +612,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
                 DataTable Dt = ds.Tables[0];
                 foreach (DataRow dr in Dt.Rows)
                 {
-                    BaseEquipment eqment = new BaseEquipment()
+                    BaseEquipment equipment = new BaseEquipment()
                     {
 
                         EquipmentId = (dr[0] != DBNull.Value ? Convert.ToInt32(dr[0]) : 0),
@@ -639,12 +639,12 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
                         EquipmentLocation = (dr[22] != DBNull.Value ? dr[22].ToString() : string.Empty)
                     };
 
-                    eqmentist.Add(eqment);
+                    equipmentList.Add(equipment);
                 }
 
             }
 
-            List<BaseEquipment> modellist = eqmentist;
+            List<BaseEquipment> modellist = equipmentList;
             return modellist;
         }
 
@@ -2733,7 +2733,7 @@ where CarNo = @CarNo ");
         /// <returns></returns>
         public static Dictionary<string, PlcSetting> GetPlcSettingList(string where)
         {
-            Dictionary<string, PlcSetting> modelDt = new Dictionary<string, PlcSetting>();
+            Dictionary<string, PlcSetting> modelDic = new Dictionary<string, PlcSetting>();
             string strSql =
               $@"select * from  BaseData_PlcSetting  where isdeleted=0";
             DataSet ds = DbHelperSQLServer.Query(strSql);
@@ -2767,10 +2767,10 @@ where CarNo = @CarNo ");
                         model.PlcDataType = Convert.ToInt32(dr["PlcDataType"]);
                     }
 
-                    modelDt.Add(model.PlcNo, model);
+                    modelDic.Add(model.PlcNo, model);
                 }
             }
-            return modelDt;
+            return modelDic;
         }
 
         /// <summary>
@@ -2780,7 +2780,7 @@ where CarNo = @CarNo ");
         /// <returns></returns>
         public static List<LinePreInfo> GetLinePreInfoList(string where)
         {
-            List<LinePreInfo> modelDt = new List<LinePreInfo>();
+            List<LinePreInfo> modelList = new List<LinePreInfo>();
             string strSql =
               $@"select * from  BaseData_LinePreInfo ";
             DataSet ds = DbHelperSQLServer.Query(strSql);
@@ -2820,10 +2820,10 @@ where CarNo = @CarNo ");
                         model.RunType = Convert.ToInt32(dr["RunType"]);
                     }
 
-                    modelDt.Add(model);
+                    modelList.Add(model);
                 }
             }
-            return modelDt;
+            return modelList;
         }
 
         /// <summary>
@@ -2833,7 +2833,7 @@ where CarNo = @CarNo ");
         /// <returns></returns>
         public static List<NodeSetting> GetNodeSettingList(string where, List<LineCatchArea> Arealist)
         {
-            List<NodeSetting> modelDt = new List<NodeSetting>();
+            List<NodeSetting> modelList = new List<NodeSetting>();
             string strSql =
               $@"select * from  basedata_nodesetting a   
 left join basedata_plcsetting b  on  a.PlcId=b.Id  
@@ -3054,10 +3054,10 @@ left join basedata_plcsetting f  on  a.PlcId5=f.Id
                     }
 
 
-                    modelDt.Add(model);
+                    modelList.Add(model);
                 }
             }
-            return modelDt;
+            return modelList;
         }
 
 
