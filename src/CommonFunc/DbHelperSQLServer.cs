@@ -36,8 +36,7 @@ namespace CommonFunc
             using (MySqlConnection connection = OpenConnection())
             using (MySqlCommand command = CreateCommand(connection, sql, parameters))
             {
-                int rows = command.ExecuteNonQuery();
-                return rows;
+                return command.ExecuteNonQuery();
             }
         }
 

@@ -376,9 +376,7 @@ namespace CentralControl.DBDAO
         {
             string strSql = @" update basedata_systemconfig set   settingval=@val  where settingno=@settingno  ; ";
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@val", val ?? ""), new MySqlParameter("@settingno", settingno ?? "") });
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@val", val ?? ""), new MySqlParameter("@settingno", settingno ?? "") });
 
         }
 
@@ -448,8 +446,7 @@ namespace CentralControl.DBDAO
         public static int GetClearMaterial(string where)
         {
             string strSql = @" update basedata_carrealinfo set   materialno='',materialbarno=''  ; ";
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
 
         public static void NightClearOldData()
@@ -463,20 +460,18 @@ namespace CentralControl.DBDAO
                 delete from basedata_productinfo where createtime < '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss") + @"';
 
             ";
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
+            CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
 
         public static int CleartLineAreaMaterial(string where)
         {
             string strSql = @" update  basedata_linecatcharea set  MaterialNo='' where areatype=4 ";
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
         public static int SetLineAreaMaterial(int lineareaid, string materialno, string materialnm)
         {
             string strSql = @" update  basedata_linecatcharea set  MaterialNo=@materialno,MaterialNm=@materialnm where id=" + lineareaid.ToString();
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@materialno", materialno ?? ""), new MySqlParameter("@materialnm", materialnm ?? "") });
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@materialno", materialno ?? ""), new MySqlParameter("@materialnm", materialnm ?? "") });
         }
 
         public static bool GetDBTime(string where)
@@ -493,9 +488,7 @@ namespace CentralControl.DBDAO
         {
             string strSql = @"delete from basedata_offlinemateriallist_detail;";
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql);
 
         }
         public static DataTable GetOffLocatorMaterialView(string where)
@@ -1046,7 +1039,7 @@ where workorder.workorder_id = @workOrderNo";
         /// <returns></returns>
         public DataTable GetMaterielNoNumber_xb(string line_code, string materiel_no)
         {
-            string strSql = "";
+            string strSql;
             if (line_code=="C线")
             {
                 strSql = $@"SELECT  IFNULL(SUM(materiel_num),0) AS materiel_num_add FROM base_cararea WHERE area_no IN (SELECT area_no FROM base_area WHERE ware_house = 5) AND materiel_no = @materiel_no  ";
@@ -1093,36 +1086,28 @@ where workorder.workorder_id = @workOrderNo";
             string strSql = @" update  base_production_order_split set  UpQuantity=UpQuantity+"+ num.ToString()+ " "+
                 " where order_code=@order_code";
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         public static int SetUpdateOrderLineNum(string order_code, int num)
         {
             string strSql = @" update  base_production_order_split_line set  UpQuantity=UpQuantity+" + num.ToString() + "  where order_code=@order_code";
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         public static int SetUpdateOrderLineNum_zhuanruCK(string order_code, int num)
         {
             string strSql = @" UPDATE base_production_order_split SET OutWareHouseQuantity = OutWareHouseQuantity + '" + num.ToString() + "' WHERE order_code = @order_code"; ;
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         public static int SetUpdateOrderLineNum_zhuanru(string order_code, int num)
         {
             string strSql = @" UPDATE base_production_order_split SET UpQuantity = UpQuantity + '" + num.ToString() + "' WHERE order_code = @order_code"; ;
 
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-
-            return rows;
+            return CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         /// <summary>
@@ -1985,7 +1970,7 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
         }
         public static int UpdatePlanOrderAmount(int id, int UpDownType)
         {
-            string strsql = @"";
+            string strsql;
 
             if (UpDownType == 0)
             {
@@ -2257,7 +2242,6 @@ left join  basedata_nodesetting c on a.CurrNodeId=c.id
             }
 
             var ds = DbHelperSQLServer.Query(strSql.ToString());
-            List<Orderplan> list = new List<Orderplan>();
             if (ds.Tables[0].Rows.Count > 0)
             {
                 return ds.Tables[0];
@@ -2374,7 +2358,7 @@ where CarNo = @CarNo ");
             parameters[10].Value = model.IsProOutLocator;
             parameters[11].Value = model.IsOutLocator;
             parameters[12].Value = model.HadNumber;
-            int rows = CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql.ToString(), parameters);
+            CommonFunc.DbHelperSQLServer.ExecuteNonQuery(strSql.ToString(), parameters);
 
         }
 
@@ -2559,7 +2543,6 @@ where CarNo = @CarNo ");
         /// <returns></returns>
         public static DataTable GetLineCatchAreaDt(string where)
         {
-            List<CentralControl.BaseData.LineCatchArea> list = new List<LineCatchArea>();
 
 
             string strSql = @"select  areano as  selectitem from  basedata_linecatcharea where isdeleted=0 " + where;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
-using CommonFunc;
 using System.Linq;
 using PELDEREL.Models.Model.FoamingMac;
 
@@ -144,8 +143,7 @@ namespace PELDEREL.Data.DBService
             // when no table comes back.
             if (ds != null && ds.Tables.Count > 0)
             {
-                string totalcount = ds.Tables[0].Rows[0][0].ToString();
-                return totalcount;
+                return ds.Tables[0].Rows[0][0].ToString();
             }
             return null;
 
@@ -257,9 +255,7 @@ where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is no
             {
                 new SqlParameter("@orderCode", orderCode ?? "")
             });
-            string status = result == null ? "" : result.ToString();
-
-            return status;
+            return result == null ? "" : result.ToString();
         }
 
         /// <summary>
@@ -298,9 +294,7 @@ where res.taskcode = '0' and equipmentCode = @devicecode and res.OrderCode is no
             string sql = "update pro_order_workorder set status = '" + SqlText(status) + "' where workorder_code = '" + SqlText(orderCode) + "'";
             listString.Add(sql);
             listString.Add(insertLog);
-            bool result = Utils.netClientDBHelper.executeBatchSql(listString);
-
-            return result;
+            return Utils.netClientDBHelper.executeBatchSql(listString);
         }
         /// <summary>
         ///  创建进站数据
@@ -502,9 +496,7 @@ VALUES
 
             // The whole list goes to executeBatchSql as one call, so the two report rows succeed
             // or fail together, subject to how that helper handles a batch.
-            bool ret = Utils.netClientDBHelper.executeBatchSql(exeSqlList);
-
-            return ret;
+            return Utils.netClientDBHelper.executeBatchSql(exeSqlList);
         }
 
 
@@ -515,8 +507,7 @@ VALUES
         /// <returns></returns>
         public bool GetExecuteReportWorkSql(List<string> reportWorkSqlList)
         {
-            bool ret = Utils.netClientDBHelper.executeBatchSql(reportWorkSqlList);
-            return ret;
+            return Utils.netClientDBHelper.executeBatchSql(reportWorkSqlList);
         }
 
 

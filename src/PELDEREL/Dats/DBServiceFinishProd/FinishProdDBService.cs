@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
 using CentralControl.BaseData;
 using CommonFunc.Tools;
 using CommonFunc;
@@ -288,8 +287,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
                     new MySqlParameter("@val", val ?? ""),
                     new MySqlParameter("@settingno", settingno ?? "")
                                    };
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, parameters);
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, parameters);
         }
 
         /// <summary>
@@ -368,8 +366,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         {
             string strSql =
                 $@" update basedata_carrealinfo set   materialno='',materialbarno=''  ; ";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
         /// <summary>
         /// 根据指定SQL语句清理临时表中的数据
@@ -386,7 +383,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
                 delete from basedata_productinfo where createtime < '{DateTime.Now.AddDays(-7):yyyy-MM-dd HH:mm:ss}';
 
             ";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql);  
+            DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
 
         /// <summary>
@@ -398,8 +395,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         {
             string strSql =
                 $@" update  basedata_linecatcharea set  MaterialNo='' where areatype=4 ";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
 
 
@@ -416,8 +412,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
                     new MySqlParameter("@materialno", materialno ?? ""),
                     new MySqlParameter("@materialnm", materialnm ?? "")
                                    };
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, parameters);
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, parameters);
         }
 
         /// <summary>
@@ -444,8 +439,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         {
             string strSql =
                 $@"delete from basedata_offlinemateriallist_detail;";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql);
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql);
         }
 
  
@@ -644,8 +638,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
 
             }
 
-            List<BaseEquipment> modellist = equipmentList;
-            return modellist;
+            return equipmentList;
         }
 
         /// <summary>
@@ -793,8 +786,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
                , CommonFunc.Common.GetUUID(), SqlText(CommonFunc.LoginUser.UserId), SqlText(CommonFunc.LoginUser.UserName), SqlText(type), SqlText(status), SqlText(deviceCode), SqlText(remark), SqlText(orderCode), SqlText(materialCode), SqlText(materialDesc), SqlText(CommonFunc.LoginUser.Version), SqlText(CommonFunc.LoginUser.CurrDeviceIP));
             }
             list.Add(str);
-            bool isSuccess = CommonFunc.Tools.Utils.netClientDBHelper.executeBatchSql(list);
-            return isSuccess;
+            return CommonFunc.Tools.Utils.netClientDBHelper.executeBatchSql(list);
         }
 
         /// <summary>
@@ -997,7 +989,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         /// <returns></returns>
         public DataTable GetMaterielNoNumber_xb(string line_code,string materiel_no)
         {
-            string strSql = "";
+            string strSql;
             if (line_code == "C线")
             {
                 strSql =@"SELECT  IFNULL(SUM(materiel_num),0) AS materiel_num_add FROM base_cararea WHERE area_no IN (SELECT area_no FROM base_area WHERE ware_house = 5) AND materiel_no = @materiel_no  ";
@@ -1043,8 +1035,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         {
             string strSql =
                 @" update  base_production_order_split set  UpQuantity=UpQuantity+" + num.ToString() +"  where order_code=@order_code" ;
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         /// <summary>
@@ -1057,8 +1048,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         {
             string strSql =
                 @" update  base_production_order_split_line set  UpQuantity=UpQuantity+" + num.ToString() + "  where order_code=@order_code";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
 
@@ -1073,8 +1063,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         {
             string strSql =
                 $@" UPDATE base_production_order_split SET OutWareHouseQuantity = OutWareHouseQuantity + '{num}' WHERE order_code = @order_code";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         
@@ -1088,8 +1077,7 @@ select  a.TrayCode,a.ProductBarNo,a.carcode,a.createtime,a.lineno,b.HadNumber
         {
             string strSql =
                 $@" UPDATE base_production_order_split SET UpQuantity = UpQuantity + '{num}' WHERE order_code = @order_code";
-            int count = DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
-            return count;
+            return DbHelperSQLServer.ExecuteNonQuery(strSql, new MySqlParameter[] { new MySqlParameter("@order_code", order_code ?? "") });
         }
 
         /// <summary>
@@ -2088,7 +2076,7 @@ ORDER BY  a.AreaNo desc";
         /// </summary>
         public static int UpdatePlanOrderAmount(int id, int UpDownType)
         {
-            string sql = "";
+            string sql;
             if (UpDownType == 0)
             {
                 sql = "UPDATE  basedata_orderplan set  upAmount=UpAmount+1  where  id=@id";
@@ -2400,7 +2388,6 @@ ORDER BY  a.AreaNo desc";
                 strSql.Append(" and " + strWhere);
             }
             DataSet ds = DbHelperSQLServer.Query(strSql.ToString());
-            List<Orderplan> modelList = new List<Orderplan>();
             if (ds.Tables[0].Rows.Count > 0)
             {
                 return ds.Tables[0];
@@ -2714,7 +2701,6 @@ where CarNo = @CarNo ");
         /// <returns></returns>
         public static DataTable GetLineCatchAreaDt(string where)
         {
-            List<LineCatchArea> modelList = new List<LineCatchArea>();
             string strSql =
                 $@"select  areano as  selectitem from  basedata_linecatcharea where isdeleted=0 {where}";
             DataSet ds = DbHelperSQLServer.Query(strSql);
