@@ -407,7 +407,7 @@ namespace PELDEREL.Dats.DBServiceFinishProd
         public static int SetLineAreaMaterial(int lineareaid,string materialno,string materialnm)
         {
             string strSql =
-                $@" update  basedata_linecatcharea set  MaterialNo=@materialno,MaterialNm=@materialnm where id={lineareaid.ToString()}";
+                $@" update  basedata_linecatcharea set  MaterialNo=@materialno,MaterialNm=@materialnm where id={lineareaid}";
             MySqlParameter[] parameters = {
                     new MySqlParameter("@materialno", materialno ?? ""),
                     new MySqlParameter("@materialnm", materialnm ?? "")
@@ -1188,8 +1188,8 @@ left join basedata_linecatcharea b on (a.LocatorId=b.Id )
 where  a.MaterialNo<>'' 
 group by  a.MaterialNo,MaterialBarNo,b.AreaNo,b.MaxNumber
 ) a  left join (select productcode,ifnull(amount,0) as amount,(ifnull(amount,0)-sum(ifnull(b.Number,0))) as total from   basedata_orderplan  a
-left join basedata_uplinescancarlist  b on a.productcode=b.materialno and  WEEK(b.createtime)={weekno.ToString() + "  "}
-where    a.planweek={weekno.ToString()}  group by  productcode,amount ) b
+left join basedata_uplinescancarlist  b on a.productcode=b.materialno and  WEEK(b.createtime)={weekno}  
+where    a.planweek={weekno}  group by  productcode,amount ) b
 on  a.materialno=b.productcode
 ORDER BY  a.AreaNo desc";
             DataSet ds = DbHelperSQLServer.Query(strSql);
